@@ -1,0 +1,81 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Rate-us panel buttons, where each button's name selects its action.
+/// </summary>
+public class LevelRateUsListener : MonoBehaviour 
+{
+	GameObject starsPanel;
+	
+	// Use this for initialization
+	void Start () 
+	{
+		starsPanel = GameObject.FindWithTag("StarsPanel");
+		if(gameObject.name.Equals("btn_Never"))
+		{
+			SingeltonBase<SubMenuManager>.Instance.EnableBackground();
+		}
+	}
+	
+	public void BtnOnClick()
+	{
+		if(name.Equals("btn_Never"))
+		{
+			SingeltonBase<GAManager>.Instance.LogDesignEvent("RateUS:Never");
+			Destroy(GameObject.FindWithTag("RateUs"));
+			Variables.neverRateUs = true;
+			UserPrefs.isRatesUS = true;
+		}
+		else if(name.Equals("btn_Cancel"))
+		{
+			SingeltonBase<GAManager>.Instance.LogDesignEvent("RateUS:Cancel");
+			Destroy(GameObject.FindWithTag("RateUs"));
+		}
+		else if(name.Equals("btn_Yes"))
+		{
+			// Invoke runs on scaled time, so with timeScale 0 RateUs never fires. The half-second
+			// wait shows the chosen stars first.
+			Invoke("RateUs",0.5f);
+			Variables.neverRateUs = true;
+		}
+		else
+		{
+			string a = name;
+			// Star buttons end in a digit, so a name ending in "4" turns on Image1 to Image4. A
+			// non-digit yields -1 and turns on no stars.
+			for(int i=1;i<=(int)(char.GetNumericValue(a[a.Length-1]));i++)
+			{
+				string str = "Image"+i.ToString();
+				starsPanel.transform.FindChild(str).gameObject.GetComponent<Toggle>().isOn=true;
+			}
+			Invoke("RateUs",0.5f);
+			Variables.neverRateUs = true;
+		}
+	}
+	
+	void RateUs()
+	{
+		SingeltonBase<GAManager>.Instance.LogDesignEvent("RateUS:Rate");
+		UserPrefs.isRatesUS = true;
+		// Saved before the store URL opens and sends the app to the background.
+		UserPrefs.Save();
+		if(UserPrefs.isAmazonBuild)
+		{
+			Application.OpenURL("amzn://apps/android?p=com.brilaro.whale.beachattack3d");
+		}
+		else
+		{
+			Application.OpenURL("market://details?id=com.brilaro.whale.beachattack3d");
+		}
+		Destroy(GameObject.FindWithTag("RateUs"));
+		Resources.UnloadUnusedAssets();
+	}
+	
+	void sendRateUsCall()
+	{
+		Debug.Log("sendRateUsCall");
+		Application.OpenURL("market://details?id=com.brilaro.whale.beachattack3d");
+	}
+	
+}
