@@ -14,12 +14,16 @@ public class CameraPositionController : MonoBehaviour
     {
         smoothFollow = Camera.main.GetComponent<SmoothFollow>();
         player = GameObject.FindWithTag("Player").transform;
+        // The camera's pose at start, kept under the player so it moves with it.
+        originalCamera = new GameObject("OriginalCamera").transform;
+        originalCamera.position = Camera.main.transform.position;
+        originalCamera.rotation = Camera.main.transform.rotation;
+        originalCamera.parent = player;
 	}
 
    public void ResetCamera()
     {
         smoothFollow.enabled = true;
-        // originalCamera is never assigned in the code shown.
         Camera.main.transform.position = originalCamera.transform.position;
         Camera.main.transform.rotation = originalCamera.transform.rotation;
     }

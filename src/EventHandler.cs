@@ -115,6 +115,12 @@ public class EventHandler : MonoBehaviour
 
     void LateUpdate()
     {
+        // While the attack button is held, the trigger attack repeats every attackInterval.
+        if (isRepeatAttack && Time.time > attackTimeStamp + attackInterval)
+        {
+            attackTimeStamp = Time.time;
+            OnTriggerPress();
+        }
         if (Variables.isPlayerHealthBarShowing)
         {
             // The bar drains toward updatedPlayerHealth at one full bar per second and never

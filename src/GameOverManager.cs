@@ -60,7 +60,7 @@ public class GameOverManager : MonoBehaviour {
                     // that path does not change state here.
                     if (Variables.rateCount >= 3 && !UserPrefs.isRatesUS)
                     {
-                        Invoke("RateUsConfirmation", 1f);
+                        RateUsConfirmation();
                         Variables.rateCount = 0;
                     }
                     else

@@ -84,6 +84,7 @@ public class LevelCompleteListener : MonoBehaviour
 			if(UserPrefs.currentEpisode < UserPrefs.unlockLevelsArrays.Length)
 			{
 				UserPrefs.episodeUnlockArray[UserPrefs.currentEpisode]=true;
+				UserPrefs.currentEpisode++;
 				UserPrefs.currentLevel=0;
 				// Saved before the scene changes so the unlock persists.
 				UserPrefs.Save();

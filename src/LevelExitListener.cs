@@ -15,7 +15,7 @@ public class LevelExitListener : MonoBehaviour
 		manager=GameObject.FindWithTag("Manager");
 		// Every button runs Start, so one-off setup is tied to a single button's name. Otherwise
 		// it would run once per button.
-		if(gameObject.name.Equals("btnCancel"))
+		if(gameObject.name.Equals("btn_Cancel"))
 		{
 			SingeltonBase<SubMenuManager>.Instance.EnableBackground();
 		}

@@ -58,14 +58,13 @@ public class LevelFailListener : MonoBehaviour
 		SingeltonBase<AdsManager>.Instance.ShowMopubAdOnLevelEnd();
 		Time.timeScale=1;
 		Resources.UnloadUnusedAssets();
-		Destroy(GameObject.FindWithTag("LevelComplete"));
+		Destroy(GameObject.FindWithTag("LevelFail"));
 	}
 	
 	void ShowSkipMenu()
 	{
-		// This holds only for a level index of 18 or more. Normal levels 0-17 fall through to the
-		// checks below.
-		if(UserPrefs.currentLevel+1>18)
+		// This holds for the last level, 17. Levels 0-16 fall through to the checks below.
+		if(UserPrefs.currentLevel+1>=18)
 		{
 			// The skip offer appears only when a following episode exists and is still locked.
 			// Otherwise the player returns to the menu.

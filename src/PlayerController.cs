@@ -52,6 +52,12 @@ public class PlayerController : Player
 		// Fixed update is used over update to get update at fixed intervals e.g, for navigation
 		void FixedUpdate ()
 		{
+				// Health regrows one point every regenerateHealthDelay seconds while the player lives.
+				if (!playerHealth.getDeathStatus () && Time.time > regenerateTimeStamp + regenerateHealthDelay) {
+						regenerateTimeStamp = Time.time;
+						playerHealth.regenerateHealth ();
+						eventHandler.setPlayerHealth (playerHealth.getCurrentHealth (), playerHealth.getTotalHealth ());
+				}
 				// Navigate player is player object is not busy in attacking or player is dead
 				if (!isBusy && !playerHealth.getDeathStatus () && !Variables.isDead) {
 						// Above height 238 the player counts as on the surface, which switches

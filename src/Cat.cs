@@ -1,0 +1,6 @@
+/// <summary>
+/// A cat as CatSerializer lists it.
+/// </summary>
+public class Cat
+{
+}
