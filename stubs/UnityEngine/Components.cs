@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time { get { return Engine.inFixed ? (float)(Engine.fixedSteps * (double)Engine.FixedStep) : (float)Engine.time; } }
+        public static float time { get { return (float)Engine.Now; } }
         public static float deltaTime { get { return Engine.inFixed ? Engine.FixedStep : Engine.FrameTime * Engine.timeScale; } }
         public static float fixedDeltaTime { get { return Engine.FixedStep; } }
         public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = Math.Max(0f, value); } }

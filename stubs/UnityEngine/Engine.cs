@@ -38,6 +38,8 @@ namespace UnityEngine
         internal static double time;
         internal static long fixedSteps;
         internal static bool inFixed;
+        // game time now: the fixed step's time inside FixedUpdate, else the frame's
+        internal static double Now { get { return inFixed ? fixedSteps * (double)FixedStep : time; } }
         internal static float timeScale = 1f;
         internal static int frameCount;
 
@@ -78,11 +80,9 @@ namespace UnityEngine
             CallAll("OnGUI");
             Renderer.UpdateVisibility();
             Input.EndFrame();
-            foreach (var d in pendingDestroy.Where(d => d.at <= time).ToList())
-            {
-                pendingDestroy.Remove(d);
-                DestroyNow(d.obj);
-            }
+            var due = pendingDestroy.Where(d => d.at <= time).ToList();
+            pendingDestroy.RemoveAll(d => d.at <= time);
+            foreach (var d in due) DestroyNow(d.obj);
             if (pendingLevel != null) { string level = pendingLevel; pendingLevel = null; DoLoad(level); }
         }
 
@@ -209,7 +209,7 @@ namespace UnityEngine
 
         internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
         {
-            invokes.Add(new Invocation { owner = owner, method = method, due = Time.time + delay, repeat = repeat });
+            invokes.Add(new Invocation { owner = owner, method = method, due = Now + delay, repeat = repeat });
         }
 
         internal static void CancelInvokes(MonoBehaviour owner, string method)
@@ -256,7 +256,7 @@ namespace UnityEngine
                 return;
             }
             c.wait = c.routine.Current;
-            if (c.wait is WaitForSeconds w) c.resumeAt = Time.time + w.seconds;
+            if (c.wait is WaitForSeconds w) c.resumeAt = Now + w.seconds;
         }
 
         static void ResumeCoroutines(bool fixedPhase)
@@ -284,14 +284,14 @@ namespace UnityEngine
                     if (t.gameObject == (object)g) c.done = true;
         }
 
-        internal static void ScheduleDestroy(Object obj, float delay) { pendingDestroy.Add((obj, Time.time + delay)); }
+        internal static void ScheduleDestroy(Object obj, float delay) { pendingDestroy.Add((obj, Now + delay)); }
 
         static void DestroyNow(Object obj)
         {
             if (obj.destroyed) return;
             if (obj is GameObject g) DestroyObject(g);
             else if (obj is Transform t) DestroyObject(t.gameObject);
-            else if (obj is Component c) { c.destroyed = true; c.owner.components.Remove(c); }
+            else if (obj is Component c) { c.destroyed = true; c.owner.components.RemoveAll(x => ReferenceEquals(x, c)); }
             else obj.destroyed = true;
         }
 
@@ -301,8 +301,8 @@ namespace UnityEngine
             foreach (Transform child in g.transform.children.ToList()) DestroyObject(child.gameObject);
             g.destroyed = true;
             foreach (Component c in g.components) c.destroyed = true;
-            if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform);
-            objects.Remove(g);
+            if (g.transform.parent != null) g.transform.parent.children.RemoveAll(t => ReferenceEquals(t, g.transform));
+            objects.RemoveAll(o => ReferenceEquals(o, g));
         }
 
         // Instantiate: a deep copy of the object's hierarchy with its components, references inside it remapped

@@ -22,7 +22,7 @@ namespace UnityEngine
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             Vector3 p = position; Quaternion r = rotation;
-            if (parentValue != null) parentValue.children.Remove(this);
+            if (parentValue != null) parentValue.children.RemoveAll(t => ReferenceEquals(t, this));
             parentValue = newParent;
             if (newParent != null) newParent.children.Add(this);
             if (worldPositionStays) { position = p; rotation = r; }
