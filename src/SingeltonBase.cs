@@ -1,26 +1,17 @@
 using UnityEngine;
 
 /// <summary>
-/// Base for the managers that live across level loads: Instance finds the one in the scene, or makes one,
-/// and keeps it when a level loads.
+/// Base for the managers that live across level loads: like SingletonForScripts, Instance finds the one
+/// in the scene or makes one, and keeps it when a level loads.
 /// </summary>
-public class SingeltonBase<T> : MonoBehaviour where T : MonoBehaviour
+public class SingeltonBase<T> : SingletonForScripts<T> where T : MonoBehaviour
 {
-    private static T instance;
-
-    public static T Instance
+    public static new T Instance
     {
         get
         {
-            if (instance == null)
-            {
-                instance = FindObjectOfType<T>();
-                if (instance == null)
-                {
-                    instance = new GameObject(typeof(T).Name).AddComponent<T>();
-                }
-                DontDestroyOnLoad(instance.gameObject);
-            }
+            T instance = SingletonForScripts<T>.Instance;
+            DontDestroyOnLoad(instance.gameObject);
             return instance;
         }
     }

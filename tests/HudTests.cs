@@ -209,9 +209,10 @@ public class HudTests : GameTest
         Run(0.1f);
         Assert.False(RenderSettings.fog);
         Assert.False(Camera.main.transform.GetChild(0).GetComponent<ParticleSystem>().isPlaying);
+        Player.transform.position += new Vector3(10, 0, 0);
         Find("Manager").GetComponent<CameraPositionController>().ResetCamera();
         Assert.True(Camera.main.GetComponent<SmoothFollow>().enabled);
-        Assert.Equal(new Vector3(0, 204, -12).ToString(), Camera.main.transform.position.ToString());
+        Assert.Equal(new Vector3(10, 204, -12).ToString(), Camera.main.transform.position.ToString());
         Run(0.1f);
         Assert.True(RenderSettings.fog);
         Assert.True(Camera.main.transform.GetChild(0).GetComponent<ParticleSystem>().isPlaying);

@@ -98,6 +98,7 @@ public class PlayerTests : GameTest
         Assert.Equal(0f, Alpha("TriggerButtonPanel"));
         Run(2);
         Assert.True(human == null);
+        Assert.Equal(2, Engine.Drawn.Count(d => d.texture.name == "Radar/Target"));
     }
 
     [Fact]

@@ -70,11 +70,8 @@ namespace UnityEngine
         }
 
         internal static void Forget() { values = null; }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void SetInt(string key, int value) { Values[key] = value.ToString(); }
-        public static void SetString(string key, string value) { Values[key] = value; }
         public static int GetInt(string key, int defaultValue) { int v; return Values.ContainsKey(key) && int.TryParse(Values[key], out v) ? v : defaultValue; }
-        public static string GetString(string key, string defaultValue) { return Values.ContainsKey(key) ? Values[key] : defaultValue; }
         public static void Save()
         {
             Directory.CreateDirectory(Application.persistentDataPath);
@@ -106,7 +103,6 @@ namespace UnityEngine
     }
 
     public class Texture : Object { }
-    public class Texture2D : Texture { }
     public class Sprite : Object { }
     public class AudioClip : Object { }
 

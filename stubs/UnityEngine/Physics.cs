@@ -117,8 +117,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
         public Transform transform { get { return collider.transform; } }
     }
 
@@ -226,7 +224,7 @@ namespace UnityEngine
                 Vector3 c, half; float r; Quaternion rot;
                 col.Shape(out c, out r, out half, out rot);
                 float t = half.magnitude > 0 ? RayBox(ray, c, half, rot) : RaySphere(ray, c, r);
-                if (t >= 0 && t < best) { best = t; hitInfo = new RaycastHit { collider = col, distance = t, point = ray.origin + ray.direction * t }; }
+                if (t >= 0 && t < best) { best = t; hitInfo = new RaycastHit { collider = col }; }
             }
             return best < float.MaxValue;
         }
