@@ -30,11 +30,7 @@ namespace UnityEngine
     {
         public static void Log(object message) { Write(Convert.ToString(message)); }
         public static void LogError(object message) { Write("Error: " + message); }
-        static void Write(string line)
-        {
-            Engine.Logs.Add(line);
-            if (Engine.Echo) Console.WriteLine("  [log] " + line);
-        }
+        static void Write(string line) { Engine.Logs.Add(line); }
     }
 
     public static class Application

@@ -22,8 +22,6 @@ namespace UnityEngine
         public static readonly List<string> OpenedUrls = new List<string>();
         /// <summary>What GUI.DrawTexture drew in the last frame.</summary>
         public static readonly List<(Rect rect, Texture texture)> Drawn = new List<(Rect, Texture)>();
-        /// <summary>Echo log lines to the console as they come.</summary>
-        public static bool Echo;
 
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
