@@ -182,8 +182,12 @@ public static class GameplayScene
         radar.radarYAdjustRatio = 20f;
 
         // water and terrain
+        // the water's trigger lies just above the surface line: the climbing whale (radius 2) touches it, and
+        // stops, at a height of 239, above the 238 where it swims on the surface
         GameObject water = Obj("WaterSurface", null, "Water", new Vector3(0, 240, 0));
-        Collider<BoxCollider>(water, true).size = new Vector3(2000, 4, 2000);
+        BoxCollider waterTrigger = Collider<BoxCollider>(water, true);
+        waterTrigger.center = new Vector3(0, 2, 0);
+        waterTrigger.size = new Vector3(2000, 2, 2000);
         water.AddComponent<MeshRenderer>();
         water.AddComponent<WaterSurfaceEffect>().waveSpeed = 0.1f;
         GameObject rock = Obj("Rock", null, "Terrain", new Vector3(-100, 200, 0));
@@ -239,9 +243,10 @@ public static class GameplayScene
                 start + new Vector3(0, 0, 60), start + new Vector3(60, 0, 60), start + new Vector3(60, 0, 0), start);
         }
 
-        // a challenge marker of the home area and the objects its challenges point at
+        // a challenge marker of the home area and the objects its challenges point at; the area holds the
+        // whale through the countdown, gliding 21 units after a full-speed entry when the stick hides
         GameObject marker = Obj("ChallengeArea1", null, null, new Vector3(40, 200, 0));
-        Collider<SphereCollider>(marker, true).radius = 3f;
+        Collider<SphereCollider>(marker, true).radius = 15f;
         marker.AddComponent<ChallengeAreasController>();
         Obj(Constants.ARROW_TARGETS[1][0], null, null, new Vector3(80, 200, 40));
         Obj(Constants.ARROW_TARGETS[1][0], null, null, new Vector3(-80, 200, -90));

@@ -124,6 +124,7 @@ public static class Program
             string state = new[] { "Idle", "Locomotion", "SurfaceLocomotion", "BiteAttack", "GrabAttack", "Death" }.FirstOrDefault(a => anim.GetBool("Is" + a)) ?? "-";
             Console.WriteLine("  whale at " + player.transform.position + " angles " + player.transform.eulerAngles + ", health "
                 + (health == null ? "-" : health.getCurrentHealth() + "/" + health.getTotalHealth()) + ", animation " + state
+                + (player.transform.Find("SurfaceWaterEffect").GetComponent<ParticleSystem>().isPlaying ? ", spray" : "")
                 + (Variables.isDead ? ", dead" : "") + (Variables.isHumanArea || Variables.isEatableFishArea ? ", prey in range" : ""));
         }
         Console.WriteLine("  hud: description " + Alpha("LevelDescriptionPanel") + " " + Label("LevelDescription") + ", tutorial " + Alpha("TutorialPanel")
@@ -137,9 +138,20 @@ public static class Program
             .Select(g => g.name + " " + g.transform.position).ToArray();
         Console.WriteLine("  npcs: " + string.Join(", ", npcs));
         Console.WriteLine("  radar: " + Engine.Drawn.Count + " textures drawn, " + Engine.Drawn.Count(d => d.texture.name == "Radar/Target") + " target blips");
+        GameObject arrow = GameObject.FindWithTag("AlignedArrow");
+        if (arrow != null)
+            Console.WriteLine("  hint arrow: " + (arrow.transform.GetChild(0).GetComponent<MeshRenderer>().enabled ? "shown" : "hidden")
+                + ", facing " + arrow.transform.forward);
+        AudioSource[] sound = SingeltonBase<SoundManager>.Instance.GetComponents<AudioSource>();
+        Console.WriteLine("  sound: music " + Clip(sound[0]) + (sound[0].mute ? " muted" : "") + ", last effect " + Clip(sound[1]));
         GameObject cam = GameObject.FindWithTag("MainCamera");
         if (cam != null)
             Console.WriteLine("  camera at " + cam.transform.position + ", fog " + RenderSettings.fog + ", follows " + cam.GetComponent<SmoothFollow>().enabled);
+    }
+
+    static string Clip(AudioSource source)
+    {
+        return source.clip == null ? "none" : source.clip.name;
     }
 
     static void PrintNewLogs()

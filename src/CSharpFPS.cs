@@ -35,7 +35,7 @@ public class CSharpFPS : MonoBehaviour
         timeleft -= Time.deltaTime;
         // Sums instantaneous rates scaled by timeScale, so a paused game reads zero; dividing by
         // frames later gives their mean, e.g. 30 frames summing 1800 show 60.00.
-        accum += Time.timeScale / Time.deltaTime;
+        accum += Time.timeScale / Time.unscaledDeltaTime;
         ++frames;
 
         // Update the FPS counter text

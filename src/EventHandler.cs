@@ -115,11 +115,15 @@ public class EventHandler : MonoBehaviour
 
     void LateUpdate()
     {
-        // While the attack button is held, the trigger attack repeats every attackInterval.
-        if (isRepeatAttack && Time.time > attackTimeStamp + attackInterval)
+        // While the attack button is held, the trigger attack repeats every attackInterval. A press the
+        // whale refuses starts no interval, so the next attack follows as soon as the last one ends.
+        if (isRepeatAttack && Time.time > attackTimeStamp + attackInterval && !player.GetComponent<PlayerController>().IsAttack)
         {
-            attackTimeStamp = Time.time;
             OnTriggerPress();
+            if (player.GetComponent<PlayerController>().IsAttack)
+            {
+                attackTimeStamp = Time.time;
+            }
         }
         if (Variables.isPlayerHealthBarShowing)
         {

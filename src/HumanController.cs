@@ -7,6 +7,7 @@ using UnityEngine;
 public class HumanController : NPCAlly
 {
     private bool isEaten;
+    private bool isNear;
     private EventHandler eventHandler;
 
     void Awake()
@@ -33,6 +34,7 @@ public class HumanController : NPCAlly
     {
         if (obj.CompareTag("PlayerDetectionSphere"))
         {
+            isNear = true;
             Variables.isHumanArea = true;
             eventHandler.ShowTriggerButton();
         }
@@ -42,7 +44,17 @@ public class HumanController : NPCAlly
     {
         if (obj.CompareTag("PlayerDetectionSphere"))
         {
-            Variables.isHumanArea = false;
+            isNear = false;
+            leaveArea();
+        }
+    }
+
+    // the area and the trigger button stay while other prey is still near the whale
+    void leaveArea()
+    {
+        Variables.isHumanArea = System.Array.Exists(FindObjectsOfType<HumanController>(), prey => prey.isNear && !prey.isEaten);
+        if (!Variables.isHumanArea && !Variables.isEatableFishArea)
+        {
             eventHandler.HideTriggerButton();
         }
     }
@@ -54,8 +66,7 @@ public class HumanController : NPCAlly
             return;
         }
         isEaten = true;
-        Variables.isHumanArea = false;
-        eventHandler.HideTriggerButton();
+        leaveArea();
         UtilityFunctions.holdInMouth(NPCTransform, mouth);
         UtilityFunctions.countDownMission(Constants.LevelType.HUMAN_KILLING);
     }

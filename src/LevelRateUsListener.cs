@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Collections;
 
 /// <summary>
 /// Rate-us panel buttons, where each button's name selects its action.
@@ -34,9 +35,8 @@ public class LevelRateUsListener : MonoBehaviour
 		}
 		else if(name.Equals("btn_Yes"))
 		{
-			// Invoke runs on scaled time, so with timeScale 0 RateUs never fires. The half-second
-			// wait shows the chosen stars first.
-			Invoke("RateUs",0.5f);
+			// The half-second wait shows the chosen stars first.
+			StartCoroutine(RateUsAfterStars());
 			Variables.neverRateUs = true;
 		}
 		else
@@ -49,9 +49,17 @@ public class LevelRateUsListener : MonoBehaviour
 				string str = "Image"+i.ToString();
 				starsPanel.transform.FindChild(str).gameObject.GetComponent<Toggle>().isOn=true;
 			}
-			Invoke("RateUs",0.5f);
+			StartCoroutine(RateUsAfterStars());
 			Variables.neverRateUs = true;
 		}
+	}
+
+	// Waits on real time: the level-complete panel behind this one has game time stopped.
+	IEnumerator RateUsAfterStars()
+	{
+		for (float wait = 0.5f; wait > 0; wait -= Time.unscaledDeltaTime)
+			yield return null;
+		RateUs();
 	}
 	
 	void RateUs()

@@ -11,7 +11,7 @@ public class NPCEnemy : NPC
     protected float attackDuration;
     private int attackDamage;
 
-    // the drift: amplitude sets how fast it sways, amplitudeScale how far each step goes
+    // the drift: amplitude sets how fast it sways, amplitudeScale how far each fixed step of game time goes
     private float amplitude;
     private float amplitudeScale;
 
@@ -75,7 +75,8 @@ public class NPCEnemy : NPC
 
     protected void verticalNavigation()
     {
-        NPCTransform.Translate(0, amplitudeScale * Mathf.Sin(Time.time * amplitude), 0, Space.World);
+        float steps = Time.deltaTime / Time.fixedDeltaTime;
+        NPCTransform.Translate(0, amplitudeScale * Mathf.Sin(Time.time * amplitude) * steps, 0, Space.World);
     }
 
     virtual public void getHit(int damage)

@@ -35,6 +35,12 @@ public class Player : MonoBehaviour
 
 		private ParticleSystem surfaceWaterEffect;
 
+		// An attack runs until the controller sets the player free; trigger presses meanwhile are refused.
+		public bool IsAttack
+		{
+				get { return isAttack; }
+		}
+
 		// Initialize all required components as paramters, for easy access
 		public void InitializeJoystick ()
 		{

@@ -8,6 +8,7 @@ public class TropicalController : NPCAlly
 {
     private float escapeDistance = 15f;
     private bool isEaten;
+    private bool isNear;
     private EventHandler eventHandler;
 
     void Awake()
@@ -42,6 +43,7 @@ public class TropicalController : NPCAlly
     {
         if (obj.CompareTag("PlayerDetectionSphere"))
         {
+            isNear = true;
             Variables.isEatableFishArea = true;
             eventHandler.ShowTriggerButton();
         }
@@ -51,7 +53,17 @@ public class TropicalController : NPCAlly
     {
         if (obj.CompareTag("PlayerDetectionSphere"))
         {
-            Variables.isEatableFishArea = false;
+            isNear = false;
+            leaveArea();
+        }
+    }
+
+    // the area and the trigger button stay while other prey is still near the whale
+    void leaveArea()
+    {
+        Variables.isEatableFishArea = System.Array.Exists(FindObjectsOfType<TropicalController>(), prey => prey.isNear && !prey.isEaten);
+        if (!Variables.isHumanArea && !Variables.isEatableFishArea)
+        {
             eventHandler.HideTriggerButton();
         }
     }
@@ -63,8 +75,7 @@ public class TropicalController : NPCAlly
             return;
         }
         isEaten = true;
-        Variables.isEatableFishArea = false;
-        eventHandler.HideTriggerButton();
+        leaveArea();
         UtilityFunctions.holdInMouth(NPCTransform, mouth);
         UtilityFunctions.countDownMission(Constants.LevelType.ANIMAL_EATING);
     }

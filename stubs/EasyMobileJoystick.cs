@@ -4,4 +4,10 @@ using UnityEngine;
 public class EasyMobileJoystick : MonoBehaviour
 {
     public Vector2 position;
+
+    // hidden, the on-screen stick loses its touch: zero until the host moves it again
+    void OnDisable()
+    {
+        position = Vector2.zero;
+    }
 }

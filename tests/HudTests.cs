@@ -65,18 +65,20 @@ public class HudTests : GameTest
     }
 
     [Fact]
-    public void Marker_opens_the_picker_which_counts_down_into_the_timed_challenge_that_times_out_back_to_it()
+    public void Swimming_into_a_marker_opens_the_picker_which_counts_down_into_the_timed_challenge_that_times_out_back_to_it()
     {
         Level(1);
-        Place("ChallengeArea1", new Vector3(0, 0, 4));
-        Run(0.1f);
+        Place("ChallengeArea1", new Vector3(0, 0, 25));
+        Stick(0, 1);
+        Run(1);
         Assert.Contains("QuestPickPanel", Panels());
         Assert.Equal(1, Variables.areaID);
         Assert.Null(Find("Joystick"));
-        Run(5.8f);
+        Run(5.4f);
         Assert.False(Variables.isChallengeOn);
         Run(0.2f);
         Assert.NotNull(Find("Joystick"));
+        Assert.DoesNotContain("QuestPickPanel", Panels());
         Assert.True(Variables.isChallengeOn);
         Assert.Equal(1, Variables.currentChallengeArea);
         Assert.Equal("0:59", Label("lbl_TimeHUD"));
@@ -84,7 +86,7 @@ public class HudTests : GameTest
         Assert.Equal("0:57", Label("lbl_TimeHUD"));
         Run(58);
         Assert.False(Variables.isChallengeOn);
-        Assert.Equal(2, Panels().Count(p => p == "QuestPickPanel"));
+        Assert.Single(Panels(), "QuestPickPanel");
         Assert.DoesNotContain("level-end ad", AdsManager.Instance.requests);
         Run(67);
         Assert.Contains("level-end ad", AdsManager.Instance.requests);

@@ -59,7 +59,12 @@ public class NpcTests : GameTest
         Assert.Equal(200f, jelly.transform.position.y);
         Place("JellyFish", new Vector3(0, 0, 10));
         Run(1);
-        Assert.True(jelly.transform.position.y > 200.1f);
+        float drifted = jelly.transform.position.y;
+        Assert.True(drifted > 200.1f);
+        Time.timeScale = 0;
+        Run(1);
+        Assert.Equal(drifted, jelly.transform.position.y);
+        Time.timeScale = 1;
         Place("JellyFish", new Vector3(0, 0, 3.5f));
         Run(0.5f);
         Assert.Equal(27, Health(Player.GetComponent<PlayerController>()));
@@ -93,13 +98,17 @@ public class NpcTests : GameTest
     }
 
     [Fact]
-    public void Eaten_fish_count_down_an_animal_eating_level()
+    public void Eaten_fish_count_down_an_animal_eating_level_and_a_fish_left_in_range_keeps_the_grab()
     {
-        Level(5, 2);
-        Place("TropicalFish", new Vector3(0, 0, 4));
+        Level(5, 3);
+        GameObject[] fish = GameObject.FindGameObjectsWithTag("EatableAnimal");
+        fish[0].transform.position = Player.transform.position + new Vector3(0, 0, 4);
+        fish[1].transform.position = Player.transform.position + new Vector3(1, 0, 3);
         Run(0.1f);
         Press("OnTriggerPress");
-        Assert.Equal(1, Variables.currentMissionCount);
-        Assert.Equal("1", Label("KillCount"));
+        Assert.Equal(2, Variables.currentMissionCount);
+        Assert.Equal("2", Label("KillCount"));
+        Assert.True(Variables.isEatableFishArea);
+        Assert.Equal(1f, Alpha("TriggerButtonPanel"));
     }
 }

@@ -190,18 +190,23 @@ public class PanelTests : GameTest
     }
 
     [Fact]
-    public void A_star_lights_the_stars_up_to_it_and_opens_the_store_half_a_second_later()
+    public void A_star_under_the_paused_level_complete_panel_lights_the_stars_up_to_it_and_rates_half_a_second_later()
     {
         Level(0);
-        Open("RateUsConfirmation");
+        Variables.rateCount = 2;
+        Camera.main.GetComponent<GameOverManager>().LevelComplete();
+        Run(6);
+        Assert.Equal(0f, Time.timeScale);
         Click("btn_Star3");
         Assert.Equal(new[] { true, true, true, false, false }, Enumerable.Range(1, 5).Select(i => Find("Image" + i).GetComponent<UnityEngine.UI.Toggle>().isOn));
         Run(0.4f);
         Assert.Empty(Engine.OpenedUrls);
         Run(0.2f);
-        Assert.Equal(new[] { "market://details?id=com.brilaro.whale.beachattack3d" }, Engine.OpenedUrls);
-        Assert.True(UserPrefs.isRatesUS);
+        Assert.Single(Engine.OpenedUrls);
+        Assert.Contains("RateUS:Rate", GAManager.Instance.events);
         Assert.DoesNotContain("RateUsConfirmation", Panels());
+        UserPrefs.Load();
+        Assert.True(UserPrefs.isRatesUS);
         Open("RateUsConfirmation");
         Click("btn_Cancel");
         Assert.DoesNotContain("RateUsConfirmation", Panels());

@@ -27,17 +27,22 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void Above_238_the_whale_swims_on_the_surface_with_spray_from_the_stick_and_stays_under_240()
+    public void Climbing_to_the_water_the_whale_swims_on_the_surface_with_spray_from_the_stick_and_stays_under_240()
     {
         Level(1);
-        Player.transform.position = new Vector3(0, 300, 0);
+        Press("OnTopButtonDown");
+        Run(5);
+        Press("OnTopButtonUp");
+        Assert.InRange(Player.transform.position.y, 238.01f, 240f);
         Stick(0, 0.55f);
         Run(0.1f);
         ParticleSystem spray = Find("SurfaceWaterEffect").GetComponent<ParticleSystem>();
-        Assert.Equal(240f, Player.transform.position.y, 2);
         Assert.True(Anim(Player, "IsSurfaceLocomotion"));
         Assert.True(spray.isPlaying);
         Assert.Equal(24f, spray.emissionRate);
+        Player.transform.position = new Vector3(0, 300, 0);
+        Run(0.1f);
+        Assert.Equal(240f, Player.transform.position.y, 2);
         Player.transform.position = new Vector3(0, 100, 0);
         Run(0.1f);
         Assert.True(Anim(Player, "IsLocomotion"));
@@ -88,6 +93,8 @@ public class PlayerTests : GameTest
     {
         Level(0, 3);
         GameObject human = Place("Human", new Vector3(0, 0, 4));
+        GameObject other = GameObject.FindGameObjectsWithTag("Human")[1];
+        other.transform.position = Player.transform.position + new Vector3(3, 0, 0);
         Run(0.1f);
         Assert.True(Variables.isHumanArea);
         Assert.Equal(1f, Alpha("TriggerButtonPanel"));
@@ -95,23 +102,31 @@ public class PlayerTests : GameTest
         Assert.Same(Find("Mouth").transform, human.transform.parent);
         Assert.Equal(2, Variables.currentMissionCount);
         Assert.Equal("2", Label("KillCount"));
-        Assert.Equal(0f, Alpha("TriggerButtonPanel"));
+        Assert.True(Variables.isHumanArea);
+        Assert.Equal(1f, Alpha("TriggerButtonPanel"));
+        other.transform.position += new Vector3(50, 0, 0);
         Run(2);
+        Assert.False(Variables.isHumanArea);
+        Assert.Equal(0f, Alpha("TriggerButtonPanel"));
         Assert.True(human == null);
         Assert.Equal(2, Engine.Drawn.Count(d => d.texture.name == "Radar/Target"));
     }
 
     [Fact]
-    public void Holding_the_attack_button_repeats_the_attack_every_interval_until_released()
+    public void Holding_the_attack_button_attacks_again_as_soon_as_the_last_attack_ends_until_released()
     {
         Level(7, 2);
         SharkController shark = Place("Shark", new Vector3(0, 0, 5)).GetComponent<SharkController>();
         Press("OnAttackDown");
-        Run(4);
+        Run(1.2f);
+        Assert.Equal(4, Health(shark, "npcHealth"));
+        Run(1.25f);
         Assert.Equal(3, Health(shark, "npcHealth"));
+        Run(1.25f);
+        Assert.Equal(2, Health(shark, "npcHealth"));
         Press("OnAttackUp");
         Run(3);
-        Assert.Equal(3, Health(shark, "npcHealth"));
+        Assert.Equal(2, Health(shark, "npcHealth"));
     }
 
     [Fact]

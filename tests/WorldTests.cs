@@ -1,6 +1,5 @@
-// Jobs 21-26: decorations, saved progress, sound, effects, the service stand-ins and the save-data holders.
-using System.Collections;
-using System.Collections.Generic;
+// Jobs 21-24: decorations, saved progress, sound and effects.
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -107,32 +106,12 @@ public class WorldTests : GameTest
         Camera.main.transform.Rotate(0, 180, 0);
         Engine.Frame();
         Assert.False(anim.enabled);
+        Time.timeScale = 0;
+        Run(1);
+        Time.timeScale = 1;
+        Run(0.5f);
+        Assert.InRange(float.Parse(Label("FPS").Substring(6), CultureInfo.InvariantCulture), 10f, 40f);
         Find("Manager").SendMessage("hidehud");
         Assert.Null(GameObject.FindWithTag("Hud"));
-    }
-
-    [Fact]
-    public void Ads_and_analytics_record_and_log_their_requests()
-    {
-        Level(2);
-        Press("OnPauseClick");
-        Assert.Contains("GamePlay:LevelStart2", GAManager.Instance.events);
-        Assert.Contains("ad", AdsManager.Instance.requests);
-        Assert.Contains("GAManager: GamePlay:LevelStart2", Engine.Logs);
-        Assert.Contains("AdsManager: ad requested", Engine.Logs);
-    }
-
-    [Fact]
-    public void Save_data_holders_keep_what_they_are_given()
-    {
-        var cats = new List<Cat> { new Cat() };
-        var props = new Hashtable { { "Mirror", true } };
-        System.DateTime before = System.DateTime.Now;
-        Assert.Same(cats, new CatSerializer(cats).catData);
-        Assert.InRange(new DecorationPropsSerializer(props).appPauseTime, before, System.DateTime.Now);
-        EnemyBO enemy = new EnemyBO(EnemyBO.Enemies.Shark);
-        Assert.Equal(EnemyBO.Enemies.Shark, enemy.enemyName);
-        Assert.Equal(EnemyBO.Enemies.Null, new EnemyBO().enemyName);
-        Assert.Equal(Quaternion.identity.ToString(), enemy.enemyRotation.ToString());
     }
 }

@@ -12,6 +12,7 @@ namespace UnityEngine
         public static float time { get { return (float)Engine.Now; } }
         public static float deltaTime { get { return Engine.inFixed ? Engine.FixedStep : Engine.FrameTime * Engine.timeScale; } }
         public static float fixedDeltaTime { get { return Engine.FixedStep; } }
+        public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
         public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = Math.Max(0f, value); } }
     }
 

@@ -145,6 +145,13 @@ namespace UnityEngine
             pendingStart.Add(mb);
         }
 
+        // OnDisable for the enabled behaviours of an object that goes inactive, and of its children
+        internal static void Disable(GameObject g)
+        {
+            foreach (MonoBehaviour m in g.components.OfType<MonoBehaviour>().Where(m => m.enabled && m.awakeDone).ToList()) Call(m, "OnDisable");
+            foreach (Transform child in g.transform.children.Where(t => t.gameObject.activeSelf).ToList()) Disable(child.gameObject);
+        }
+
         static void ProcessStarts()
         {
             while (true)

@@ -81,9 +81,11 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (activeSelfValue == value) return;
+            bool wasActive = activeInHierarchy;
             activeSelfValue = value;
             if (value) Engine.Awaken(this);
             else Engine.StopCoroutinesUnder(this);
+            if (wasActive && !value) Engine.Disable(this);
         }
 
         public bool CompareTag(string otherTag) { return tag == otherTag; }
