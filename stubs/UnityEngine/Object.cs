@@ -84,8 +84,11 @@ namespace UnityEngine
             bool wasActive = activeInHierarchy;
             activeSelfValue = value;
             if (value) Engine.Awaken(this);
-            else Engine.StopCoroutinesUnder(this);
-            if (wasActive && !value) Engine.Disable(this);
+            else
+            {
+                Engine.StopCoroutinesUnder(this);
+                if (wasActive) Engine.Disable(this);
+            }
         }
 
         public bool CompareTag(string otherTag) { return tag == otherTag; }
