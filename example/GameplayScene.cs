@@ -219,9 +219,7 @@ public static class GameplayScene
             Collider<BoxCollider>(human, false).size = new Vector3(0.4f, 1.5f, 0.3f);
             human.AddComponent<HumanController>().wayPoints = Route("HumanPath",
                 start + new Vector3(0, 0, 10), start + new Vector3(5, 0, 20), start + new Vector3(10, 0, 30), start + new Vector3(15, 0, 40),
-                start + new Vector3(20, 0, 50), start + new Vector3(25, 0, 60), start + new Vector3(30, 0, 70),
-                // the path reads one point past where the walk ends, and must not reach it
-                start + new Vector3(30, 0, 500));
+                start + new Vector3(20, 0, 50), start + new Vector3(25, 0, 60), start + new Vector3(30, 0, 70));
         }
 
         for (int i = 0; i < (type == Constants.LevelType.ANIMAL_EATING ? count : 1); i++)

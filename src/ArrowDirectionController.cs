@@ -55,6 +55,7 @@ public class ArrowDirectionController : MonoBehaviour {
 
         // Rescanned on each call so newly spawned targets are found.
         allObjects = FindObjectsOfType(typeof(GameObject)) as GameObject[];
+        currTarget = null;
 
         // Fetch quests point at the nearest matching object; others use the first match, including
         // "(Clone)" names.
@@ -65,7 +66,7 @@ public class ArrowDirectionController : MonoBehaviour {
             {
                 if (allObjects[i] != null &&
                     allObjects[i].name.Equals(Constants.ARROW_TARGETS[Variables.areaID][Variables.selectedChallengeID]))
-                    targets.Add(Vector3.Distance(player.transform.position, allObjects[i].transform.position), allObjects[i]);
+                    targets[Vector3.Distance(player.transform.position, allObjects[i].transform.position)] = allObjects[i];
             }
             if (targets.Count > 0)
                 currTarget = targets.First().Value;

@@ -86,6 +86,7 @@ public class CameraCollisionController : MonoBehaviour {
             positionChangeY = cameraBodyUpTranform.localPosition.y - cameraOriginalPosition.y;
             positionChangeZ = cameraBodyUpTranform.localPosition.z - cameraOriginalPosition.z;
             rotationChangeX = cameraBodyUpTranform.localEulerAngles.x - cameraOriginalRotation.x;
+            StopAllCoroutines();
             StartCoroutine(OnCollisionCameraSwitch());
         }
     }
@@ -98,7 +99,8 @@ public class CameraCollisionController : MonoBehaviour {
             positionChangeY = cameraBodyUpTranform.localPosition.y - cameraOriginalPosition.y;
             positionChangeZ = cameraBodyUpTranform.localPosition.z - cameraOriginalPosition.z;
             rotationChangeX = cameraBodyUpTranform.localEulerAngles.x - cameraOriginalRotation.x;
-            // Starting a new coroutine does not stop one still running in the other direction.
+            // The blend still running in the other direction stops first.
+            StopAllCoroutines();
             StartCoroutine(OnNoCollisionCameraSwitch());
         }
     }

@@ -71,13 +71,21 @@ public class ChallengeAreasController : MonoBehaviour {
 
             Instantiate(Resources.Load(questPickPanel));
         }
+        // The player back inside keeps the picker that its leaving was to close.
+        if (obj.CompareTag("Player"))
+        {
+            CancelInvoke("DestroyPanel");
+        }
 
     }
 
     void OnTriggerExit(Collider obj)
     {
-        // Any collider leaving, not only the player, schedules the panel close 2.5 seconds later.
-        Invoke("DestroyPanel", 2.5f);
+        // The player leaving schedules the panel close 2.5 seconds later.
+        if (obj.CompareTag("Player"))
+        {
+            Invoke("DestroyPanel", 2.5f);
+        }
     }
 
     void DestroyPanel()

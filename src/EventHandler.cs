@@ -39,6 +39,7 @@ public class EventHandler : MonoBehaviour
 
     public CanvasGroup levelDescriptionPanel;
     public Text levelDescription;
+    private Coroutine fadeOutCoroutine;
     
     public Text killCount;
     public CanvasGroup bloodyScreen;
@@ -184,7 +185,7 @@ public class EventHandler : MonoBehaviour
     {
         Variables.isLevelComplete = true;
         // Sets isLevelComplete, which makes any running fade-out jump its panel to zero alpha.
-        StopCoroutine("FadeOutPanel");
+        StopCoroutine(fadeOutCoroutine);
     }
 
     public void InstantHidePanel(CanvasGroup panel)
@@ -194,7 +195,7 @@ public class EventHandler : MonoBehaviour
 
     public void HidePanel(CanvasGroup panel, float delayTime)
     {
-        StartCoroutine(FadeOutPanel(panel, delayTime));
+        fadeOutCoroutine = StartCoroutine(FadeOutPanel(panel, delayTime));
 
     }
     private IEnumerator FadeOutPanel(CanvasGroup panel,float delayTime)

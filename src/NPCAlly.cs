@@ -90,10 +90,8 @@ public class NPCAlly : NPC
         {
             NPCAnim.locomotionAnimation();
         }
-        if (Vector3.Distance(NPCTransform.position, wayPoints[wayPointIndex].position) < acceptableWayPointDistance)//check whether the waypoint is reached
+        if (wayPointIndex >= wayPoints.Length || Vector3.Distance(NPCTransform.position, wayPoints[wayPointIndex].position) < acceptableWayPointDistance)//check whether the waypoint is reached
         {
-            // Inside this branch wayPointIndex was already used to index wayPoints, so it is below
-            // the length here and this idle call never runs.
             if(wayPointIndex>=wayPoints.Length)//if the waypoints has been reached then go to standing anim
             {
                 NPCAnim.idleAnimation();
@@ -124,10 +122,10 @@ public class NPCAlly : NPC
                 NPCAnim.shoutingAnimation();
             }
 
-            wayPointIndex++;//update to the next waypoint
+            wayPointIndex = Mathf.Min(wayPointIndex + 1, wayPoints.Length);//update to the next waypoint
         }
 
-        // Movement stops once index 7 is reached and no waypoint beyond that is read.
+        // Movement stops once index 7 is reached.
         if (wayPointIndex < 7)
         {
             //look at that point
@@ -181,8 +179,8 @@ public class NPCAlly : NPC
 
         // the NPC should move away from the player at a specified speed
         moveDirection = NPCTransform.position - playerTransform.position;
-        moveDirection.Set(0f, moveDirection.y, 0f);
-        NPCRigidbody.MovePosition(NPCTransform.position + NPCTransform.forward * Time.deltaTime * escapeMoveSpeed);
+        moveDirection.Set(moveDirection.x, 0f, moveDirection.z);
+        NPCRigidbody.MovePosition(NPCTransform.position + moveDirection.normalized * Time.deltaTime * escapeMoveSpeed);
 
     }//escape the player
 

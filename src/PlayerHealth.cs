@@ -50,8 +50,7 @@ public class PlayerHealth
 
 		// Regenerate health of player
 		public void regenerateHealth() {
-				// Regeneration is capped at the fixed 30, not at totalhealth.
-				if (currentHealth < 30) {
+				if (currentHealth < totalhealth) {
 						currentHealth ++;
 				}
 		}

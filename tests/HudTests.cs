@@ -206,6 +206,11 @@ public class HudTests : GameTest
         rock.transform.position += new Vector3(0, -100, 0);
         Run(0.5f);
         Assert.True(body.localPosition.magnitude < 0.01f);
+        rock.transform.position = Camera.main.transform.position;
+        Run(0.1f);
+        rock.transform.position += new Vector3(0, -100, 0);
+        Run(0.5f);
+        Assert.True(body.localPosition.magnitude < 0.01f);
         Camera.main.GetComponent<SmoothFollow>().enabled = false;
         Camera.main.transform.position = new Vector3(50, 250, 50);
         Run(0.1f);

@@ -82,6 +82,11 @@ public class NpcTests : GameTest
         Assert.True(Vector3.Distance(human, Find("Human").transform.position) > 1.5f);
         Assert.True(Vector3.Distance(boat, Find("Boat").transform.position) > 4f);
         Assert.True(Vector3.Distance(fishStart, fish.transform.position) > 2f);
+        // at the end of its seven-point path the human stands idle
+        HumanController walker = Find("Human").GetComponent<HumanController>();
+        foreach (Transform point in walker.wayPoints) point.position = walker.transform.position + new Vector3(0, 0, 0.5f);
+        Run(0.3f);
+        Assert.True(Anim(walker.gameObject, "IsIdle"));
         Place("TropicalFish", new Vector3(0, 0, 4));
         Run(0.1f);
         Assert.True(Variables.isEatableFishArea);

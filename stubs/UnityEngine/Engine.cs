@@ -276,10 +276,10 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done || c.owner.destroyed);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, string methodName)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in coroutines)
-                if (c.owner == (object)owner && (methodName == null || c.methodName == methodName)) c.done = true;
+                if (c.owner == (object)owner) c.done = true;
         }
 
         internal static void StopCoroutinesUnder(GameObject g)

@@ -175,6 +175,7 @@ namespace UnityEngine
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Abs(float f) { return Math.Abs(f); }
+        public static int Min(int a, int b) { return Math.Min(a, b); }
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }
         public static float DeltaAngle(float current, float target)
         {

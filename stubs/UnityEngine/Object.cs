@@ -161,7 +161,7 @@ namespace UnityEngine
         public void CancelInvoke(string methodName) { Engine.CancelInvokes(this, methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-        // stops the running coroutines of this behaviour whose iterator method has that name
-        public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
+        public void StopCoroutine(Coroutine routine) { routine.done = true; }
+        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
     }
 }
