@@ -237,9 +237,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            string typeName = routine.GetType().Name;
-            int open = typeName.IndexOf('<'), close = typeName.IndexOf('>');
-            var c = new Coroutine { owner = owner, routine = routine, methodName = open >= 0 && close > open ? typeName.Substring(open + 1, close - open - 1) : typeName };
+            var c = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(c);
             Step(c);
             return c;
@@ -257,7 +255,7 @@ namespace UnityEngine
             {
                 c.done = true;
                 Errors.Add(e);
-                Debug.LogError(e.GetType().Name + " in coroutine " + c.methodName + ": " + e.Message);
+                Debug.LogError(e.GetType().Name + " in coroutine " + c.routine.GetType().Name + ": " + e.Message);
                 return;
             }
             c.wait = c.routine.Current;
@@ -372,7 +370,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string methodName;
         internal object wait;
         internal double resumeAt;
         internal int lastFrame;
