@@ -90,7 +90,6 @@ public class EventHandler : MonoBehaviour
         UpdateLevelDescription();
         ShowPanel(levelDescriptionPanel);
 
-        //For asignment 2
         if(UserPrefs.isFirstTimeLevelOne && UserPrefs.currentLevel.Equals(0))
         {
             UserPrefs.isFirstTimeLevelOne = false;
@@ -422,7 +421,7 @@ public class EventHandler : MonoBehaviour
             adsStatus++;
             // adsStatus counts timeouts in this HUD's lifetime, so the level-end ad shows on every
             // second one: 2, 4, 6.
-            if (adsStatus % 2 == 0 && adsStatus !=0 )//For asignment 2 only
+            if (adsStatus % 2 == 0 && adsStatus !=0 )
             { 
                 SingeltonBase<AdsManager>.Instance.ShowMopubAdOnLevelEnd();
 

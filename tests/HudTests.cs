@@ -1,4 +1,4 @@
-// Jobs 15-19: the HUD, challenges, hint arrows, radar and camera.
+// The HUD, challenges, hint arrows, radar and camera.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Jobs 7-9: the shark, the jellyfish, and the humans, tropical fish and boats with their missions.
+// The shark, the jellyfish, and the humans, tropical fish and boats with their missions.
 using System.Linq;
 using UnityEngine;
 using Xunit;

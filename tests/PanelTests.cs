@@ -1,4 +1,4 @@
-// Jobs 10-14: level complete and its panel, level fail, the pause menu and rate-us, with their rules.
+// Level complete and its panel, level fail, the pause menu and rate-us, with their rules.
 using System.Linq;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 1-6 and 20: the whale's swimming, diving, attacks, health and the tutorial steps.
+// The whale's swimming, diving, attacks, health and the tutorial steps.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

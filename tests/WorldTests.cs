@@ -1,4 +1,4 @@
-// Jobs 21-24: decorations, saved progress, sound and effects.
+// Decorations, saved progress, sound and effects.
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
