@@ -32,7 +32,7 @@ public class CameraCollisionController : MonoBehaviour {
     void Awake()
     {
         cameraOriginalPosition = cameraBodyTransform.localPosition;
-        cameraOriginalRotation = cameraBodyTransform.transform.localEulerAngles;
+        cameraOriginalRotation = cameraBodyTransform.localEulerAngles;
         cameraSwitchSpeed = 300;
         lerpPercentage = 0;
     }

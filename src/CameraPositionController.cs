@@ -24,7 +24,7 @@ public class CameraPositionController : MonoBehaviour
    public void ResetCamera()
     {
         smoothFollow.enabled = true;
-        Camera.main.transform.position = originalCamera.transform.position;
-        Camera.main.transform.rotation = originalCamera.transform.rotation;
+        Camera.main.transform.position = originalCamera.position;
+        Camera.main.transform.rotation = originalCamera.rotation;
     }
 }

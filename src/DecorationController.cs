@@ -20,7 +20,7 @@ public class DecorationController : MonoBehaviour
             transform.rotation = positionInHome.rotation; 
             // Disabling the script marks it as placed, which also blocks the trigger below from
             // firing again.
-            GetComponent<DecorationController>().enabled = false;
+            enabled = false;
             transform.FindChild("Sparkle").gameObject.SetActive(false);
 
             if(name.Equals("MermaidBed"))
@@ -34,7 +34,7 @@ public class DecorationController : MonoBehaviour
     void OnTriggerEnter(Collider other)
     {
 
-        if (other.gameObject.tag.Equals("Player") && GetComponent<DecorationController>().enabled)
+        if (other.gameObject.tag.Equals("Player") && enabled)
         {
             Instantiate(Resources.Load("uGUIMenus/DecorateHomePopup"));
             transform.position = positionInHome.position;
@@ -54,7 +54,7 @@ public class DecorationController : MonoBehaviour
             UserPrefs.Save();
             
 
-            GetComponent<DecorationController>().enabled = false;
+            enabled = false;
 
             transform.FindChild("Sparkle").gameObject.SetActive(false);
             setProps();

@@ -404,20 +404,6 @@ public class EventHandler : MonoBehaviour
 
             Instantiate(Resources.Load("uGUIMenus/QuestPickPanel"));
             
-            string levelType = string.Empty;
-
-            // Areas 0, 1, 2 and 5 count as indoor, every other area as outdoor.
-            if(Variables.currentChallengeArea == 0 ||
-                Variables.currentChallengeArea == 1 ||
-                Variables.currentChallengeArea == 2 ||
-                Variables.currentChallengeArea == 5)
-            {
-                levelType = "Indoor";
-            }
-            else
-            {
-                levelType = "Outdoor";
-            }
             adsStatus++;
             // adsStatus counts timeouts in this HUD's lifetime, so the level-end ad shows on every
             // second one: 2, 4, 6.
@@ -565,15 +551,12 @@ public class EventHandler : MonoBehaviour
 
     public void SetBtnImage()
     {
-		string normalImage = string.Empty;
-		string highlightImage = string.Empty;
-
-		normalImage = "Attack-to-Grab-Button";
-		highlightImage = "Attack-to-Grab-Button-press";
+		string normalImage = "Attack-to-Grab-Button";
+		string highlightImage = "Attack-to-Grab-Button-press";
         Sprite normalButton = spriteReferences.GetSprite(normalImage);
         Sprite highlightButton = spriteReferences.GetSprite(highlightImage);
 
-        triggerButton.GetComponent<Image>().sprite = normalButton;
+        triggerButton.sprite = normalButton;
         SpriteState st = new SpriteState();
         st.pressedSprite = highlightButton;
         triggerButton.GetComponent<Button>().spriteState = st;

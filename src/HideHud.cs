@@ -13,6 +13,6 @@ public class HideHud : MonoBehaviour
 
     void hidehud()
     {
-        GameObject.FindWithTag("Hud").gameObject.SetActive(false);
+        GameObject.FindWithTag("Hud").SetActive(false);
     }
 }

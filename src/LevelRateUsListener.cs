@@ -41,10 +41,9 @@ public class LevelRateUsListener : MonoBehaviour
 		}
 		else
 		{
-			string a = name;
 			// Star buttons end in a digit, so a name ending in "4" turns on Image1 to Image4. A
 			// non-digit yields -1 and turns on no stars.
-			for(int i=1;i<=(int)(char.GetNumericValue(a[a.Length-1]));i++)
+			for(int i=1;i<=(int)(char.GetNumericValue(name[name.Length-1]));i++)
 			{
 				string str = "Image"+i.ToString();
 				starsPanel.transform.FindChild(str).gameObject.GetComponent<Toggle>().isOn=true;
