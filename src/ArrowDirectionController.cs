@@ -77,10 +77,10 @@ public class ArrowDirectionController : MonoBehaviour {
             {
                 if (allObjects[i] != null)
                 {
-                    string name1 = Constants.ARROW_TARGETS[Variables.areaID][Variables.selectedChallengeID];
-                    string name2 = Constants.ARROW_TARGETS[Variables.areaID][Variables.selectedChallengeID] + "(Clone)";
-                    if (allObjects[i].name.Equals(name1) ||
-                        allObjects[i].name.Equals(name2))
+                    string targetName = Constants.ARROW_TARGETS[Variables.areaID][Variables.selectedChallengeID];
+                    string cloneName = Constants.ARROW_TARGETS[Variables.areaID][Variables.selectedChallengeID] + "(Clone)";
+                    if (allObjects[i].name.Equals(targetName) ||
+                        allObjects[i].name.Equals(cloneName))
                     {
                         currTarget = allObjects[i];
                         break;

@@ -334,18 +334,18 @@ public class EventHandler : MonoBehaviour
 
     public void OnCameraBtnClick()
     {
-        int temp;
+        int cameraControl;
         
-        temp = UserPrefs.currentCameraControl + 1;
+        cameraControl = UserPrefs.currentCameraControl + 1;
 
         // Cycles the camera setting through 1 to 8, wrapping 8 back to 1 and resetting any
         // out-of-range stored value to 1.
-        if ((temp > 8) || (temp < 1))
+        if ((cameraControl > 8) || (cameraControl < 1))
         {
-            temp = 1;
+            cameraControl = 1;
         }
 
-        UserPrefs.currentCameraControl = temp;
+        UserPrefs.currentCameraControl = cameraControl;
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.BUTTONCLICKSOUND);
         Camera.main.GetComponent<SmoothFollow>().SetCameraAngle();
     }
@@ -542,10 +542,10 @@ public class EventHandler : MonoBehaviour
             lable_Second = "0" + seconds.ToString();
         }
 
-        string world_sec = lable_Minutes + ":" + lable_Second;
+        string timeLabel = lable_Minutes + ":" + lable_Second;
 
         // Requires an active object tagged lbl_TimeHUD holding a Text, looked up on every tick.
-        GameObject.FindWithTag("lbl_TimeHUD").GetComponent<Text>().text = world_sec;
+        GameObject.FindWithTag("lbl_TimeHUD").GetComponent<Text>().text = timeLabel;
     }
     #endregion timerUpdate
 

@@ -34,7 +34,7 @@ public class GameOverManager : MonoBehaviour {
 
         if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() == GameManager.GameState.CAMERAROTATION)
         {
-            bool flag = false;
+            bool isOrbitOver = false;
             // At 75 degrees per scaled second, 200 degrees takes about 2.7 seconds of game time;
             // at timeScale 0.5 that is about 5.3 real seconds.
             if (rotate < 200)
@@ -46,12 +46,12 @@ public class GameOverManager : MonoBehaviour {
             {
                 // Restores normal speed after the slowed orbit.
                 Time.timeScale = 1f;
-                flag = true;
+                isOrbitOver = true;
             }
 
             // Once the orbit is over, this branch runs again every frame while the state stays
             // CAMERAROTATION.
-            if(flag)
+            if(isOrbitOver)
             {
                 if(state == LevelState.LEVELCOMPLETE)
                 {

@@ -45,8 +45,8 @@ public class LevelRateUsListener : MonoBehaviour
 			// non-digit yields -1 and turns on no stars.
 			for(int i=1;i<=(int)(char.GetNumericValue(name[name.Length-1]));i++)
 			{
-				string str = "Image"+i.ToString();
-				starsPanel.transform.FindChild(str).gameObject.GetComponent<Toggle>().isOn=true;
+				string starName = "Image"+i.ToString();
+				starsPanel.transform.FindChild(starName).gameObject.GetComponent<Toggle>().isOn=true;
 			}
 			StartCoroutine(RateUsAfterStars());
 			Variables.neverRateUs = true;

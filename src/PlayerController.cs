@@ -87,8 +87,8 @@ public class PlayerController : Player
 									if (UserPrefs.currentLevel.Equals(3) && Variables.currentTutorial.Equals (0)) {
 											
 											Variables.currentTutorial++;
-											float invokeDelay2 = 2.0F;
-											TutorialManager.Instance.Invoke ("HideTutorialPanel", invokeDelay2);
+											float invokeDelay = 2.0F;
+											TutorialManager.Instance.Invoke ("HideTutorialPanel", invokeDelay);
 
 							}
 				}

@@ -12,7 +12,7 @@ public class RotatePlayerUpDown : Player {
 	float speed;
 	Vector3 upRotation;
 	Vector3 downRotation;
-	Vector3 tempAngles;
+	Vector3 levelAngles;
 	Vector3 verticalMoveDirection;
 
 	bool isUpBtn;
@@ -107,10 +107,10 @@ public class RotatePlayerUpDown : Player {
             }
             else
             {
-                tempAngles = transform.eulerAngles;
+                levelAngles = transform.eulerAngles;
                 // Only yaw is kept, so the rider sits level on the surface.
-                tempAngles.Set(0.0f, tempAngles.y, 0.0f);
-                transform.rotation = Quaternion.Euler(tempAngles);
+                levelAngles.Set(0.0f, levelAngles.y, 0.0f);
+                transform.rotation = Quaternion.Euler(levelAngles);
 
                 // This holds height between -2 and surfaceLimit (240).
                 playerTransform.position = new Vector3(playerTransform.position.x, Mathf.Clamp(playerTransform.position.y, -2.0f, surfaceLimit), playerTransform.position.z);
@@ -192,9 +192,9 @@ public class RotatePlayerUpDown : Player {
             }
             else
             {
-                tempAngles = transform.eulerAngles;
-                tempAngles.Set(0.0f, tempAngles.y, 0.0f);
-                transform.rotation = Quaternion.Euler(tempAngles);
+                levelAngles = transform.eulerAngles;
+                levelAngles.Set(0.0f, levelAngles.y, 0.0f);
+                transform.rotation = Quaternion.Euler(levelAngles);
 
                 playerTransform.position = new Vector3(playerTransform.position.x, Mathf.Clamp(playerTransform.position.y, -2.0f, surfaceLimit), playerTransform.position.z);
                 if (UserPrefs.isTutorialFinished == false)
