@@ -111,7 +111,7 @@ public class ArrowDirectionController : MonoBehaviour {
 
     public void UpdateArrowTarget()
     {
-        if (Variables.areaID == 5)
+        if (Variables.areaID == (int)Constants.AreaIDs.CRYSTAL_AREA_ID)
         {
             if ((Variables.selectedChallengeID >= 0 && Variables.selectedChallengeID <= 3))
             {
@@ -120,15 +120,15 @@ public class ArrowDirectionController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Areas from HOME to DEEP_SEA with challenges 0 to 4, plus challenge 4 of area 5, count as
-    /// fetch quests.
+    /// Areas from HOME to DEEP_SEA with challenges 0 to 4, plus challenge 4 of the CRYSTAL area,
+    /// count as fetch quests.
     /// </summary>
     bool isFetchingQuest()
     {
         if (((Variables.areaID >= (int)Constants.AreaIDs.HOME_AREA_ID
         && Variables.areaID <= (int)Constants.AreaIDs.DEEP_SEA_AREA_ID)
         && (Variables.selectedChallengeID >= 0 && Variables.selectedChallengeID < 5))
-        || ((Variables.areaID == 5) && (Variables.selectedChallengeID == 4)))
+        || ((Variables.areaID == (int)Constants.AreaIDs.CRYSTAL_AREA_ID) && (Variables.selectedChallengeID == 4)))
         {
             return true;
         }
