@@ -10,7 +10,7 @@ public class LevelCompleteListener : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("GamePlay:LevelComplete"+""+UserPrefs.currentLevel);
+		SingeltonBase<GAManager>.Instance.LogDesignEvent("GamePlay:LevelComplete"+UserPrefs.currentLevel);
 		// FindWithTag only sees active objects, so the radar is looked up again before it is
 		// deactivated. This block runs only while the gameplay radar is present.
 		if(GameObject.FindWithTag("Radar"))

@@ -10,7 +10,7 @@ public class LevelFailListener : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{
-		SingeltonBase<GAManager>.Instance.LogDesignEvent("GamePlay:LevelFailed"+""+UserPrefs.currentLevel);
+		SingeltonBase<GAManager>.Instance.LogDesignEvent("GamePlay:LevelFailed"+UserPrefs.currentLevel);
 		SingeltonBase<SoundManager>.Instance.playOtherSound(0);
 		// GameObject.Find returns only active objects, so both buttons must be active when Start
 		// runs.

@@ -38,7 +38,7 @@ public class SharkController : NPCEnemy
 				// Find event handler to show enemy health on collision with player
 				eventHandler = GameObject.FindWithTag ("Hud").GetComponent<EventHandler> ();
 				// Load blood effect
-				bloodEffect = ((GameObject)Resources.Load ("Effects/BloodSpurt"));
+				bloodEffect = (GameObject)Resources.Load ("Effects/BloodSpurt");
 
 				getPlayer ();
 
